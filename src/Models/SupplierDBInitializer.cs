@@ -1,0 +1,29 @@
+using System;
+using System.Collections.Generic;
+using System.Web;
+using System.Data.Entity;
+
+namespace SupplierManagement.Models
+{
+    public class SupplierDBInitializer : DropCreateDatabaseIfModelChanges<SupplierContext>
+    {
+        protected override void Seed(SupplierContext context)
+        {
+            // Writes go through a second context, not the supplied one, so it is saved separately.
+            SupplierContext sc = new SupplierContext();
+            var Suppliers = new List<Supplier>
+            {
+                new Supplier{Name="SupplierA",AddedDate=DateTime.Today.AddDays(-10)},
+                new Supplier{Name="SupplierB",AddedDate=DateTime.Today}
+            };
+            foreach (var i in Suppliers)
+            {
+                sc.Suppliers.Add(i);
+            }
+            sc.SaveChanges();
+            // Base Seed does nothing extra; it is called last.
+            base.Seed(context);
+        }
+
+    }
+}
