@@ -1,0 +1,1 @@
+<%@ Application Inherits="SupplierManagement.WebApiApplication" Language="C#" %>
