@@ -27,10 +27,11 @@ get $api/Supplier/2 | grep -qx "{\"Id\":2,\"Name\":\"SupplierB\",\"AddedDate\":\
 get $api/Supplier/3 | grep -qx 'null200'; ok "unknown id gives null"
 get $api/Supplier/ | grep -q '400$'; ok "no id gives 400"
 
-sqlite3 src/App_Data/SupplierDB.sqlite "INSERT INTO Products (ProductName, Supplier_Id) VALUES ('Bolt', 2)"
+sqlite3 src/App_Data/SupplierDB.sqlite "INSERT INTO Products (ProductName, Supplier_Id) VALUES ('Bolt', 2);
+    INSERT INTO Suppliers (Name, AddedDate) VALUES ('SupplierC', '2000-01-01 00:00:00')"
 get $api/Suppliers | grep -q '"Name":"SupplierA",[^]]*"Products":\[\].*"Name":"SupplierB",.*"ProductName":"Bolt"'; ok "suppliers with their products"
-get $api/Suppliers/asc | grep -q 'SupplierA.*SupplierB'; ok "asc"
-get $api/Suppliers/desc | grep -q 'SupplierB.*SupplierA'; ok "desc"
+get $api/Suppliers/asc | grep -q 'SupplierC.*SupplierA.*SupplierB'; ok "asc"
+get $api/Suppliers/desc | grep -q 'SupplierB.*SupplierA.*SupplierC'; ok "desc"
 
 kill $fcgi; wait $fcgi
 start
