@@ -9,8 +9,7 @@ namespace SupplierManagement.Models
     {
         protected override void Seed(SupplierContext context)
         {
-            // Writes go through a second context, not the supplied one, so it is saved separately.
-            SupplierContext sc = new SupplierContext();
+            SupplierContext sc = context;
             var Suppliers = new List<Supplier>
             {
                 new Supplier{Name="SupplierA",AddedDate=DateTime.Today.AddDays(-10)},
