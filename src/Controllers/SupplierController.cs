@@ -51,5 +51,13 @@ namespace SupplierManagement.Controllers
             // negative skip.
             return Ok(suppliers.Skip((pageNum - 1) * pageSize).Take(pageSize));
         }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                db.Dispose();
+            }
+            base.Dispose(disposing);
+        }
     }
 }
