@@ -21,7 +21,7 @@ get -i -H 'Accept: application/xml' $api/Supplier/1 | grep -q 'Content-Type:appl
 
 get $api/Suppliers/PagingSuppliers/1/1 | grep -qx "\[{\"Id\":1,\"Name\":\"SupplierA\",\"AddedDate\":\"${before}T00:00:00\",\"Products\":null}\]200"; ok "SupplierA seeded, first page"
 get $api/Suppliers/PagingSuppliers/2/1 | grep -qx '\[{"Id":2,"Name":"SupplierB",[^]]*}\]200'; ok "second page"
-get $api/Suppliers/PagingSuppliers/0/1 | grep -q '500$'; ok "page 0 fails"
+get $api/Suppliers/PagingSuppliers/0/1 | grep -qx '\[{"Id":1,"Name":"SupplierA",[^]]*}\]200'; ok "page 0 gives the first page"
 
 get $api/Supplier/2 | grep -qx "{\"Id\":2,\"Name\":\"SupplierB\",\"AddedDate\":\"${today}T00:00:00\",\"Products\":null}200"; ok "SupplierB seeded, one supplier"
 get $api/Supplier/3 | grep -qx 'null200'; ok "unknown id gives null"

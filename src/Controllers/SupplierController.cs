@@ -1,3 +1,4 @@
+using System;
 using System.Data.Entity;
 using System.Linq;
 using System.Net.Http;
@@ -47,9 +48,9 @@ namespace SupplierManagement.Controllers
         public IHttpActionResult PagingSuppliers(int pageNum, int pageSize)
         {
             IOrderedQueryable<Supplier> suppliers = db.Suppliers.OrderBy(i => i.Id);
-            // Pages start at 1: pageNum 3, pageSize 10 skips 20 and takes 10; pageNum 0 gives a
-            // negative skip.
-            return Ok(suppliers.Skip((pageNum - 1) * pageSize).Take(pageSize));
+            // Pages start at 1: pageNum 3, pageSize 10 skips 20 and takes 10; pageNum 0 or less gives
+            // the first page.
+            return Ok(suppliers.Skip(Math.Max(pageNum - 1, 0) * pageSize).Take(pageSize));
         }
         protected override void Dispose(bool disposing)
         {
