@@ -9,7 +9,6 @@ namespace SupplierManagement.Models
     {
         protected override void Seed(SupplierContext context)
         {
-            SupplierContext sc = context;
             var Suppliers = new List<Supplier>
             {
                 new Supplier{Name="SupplierA",AddedDate=DateTime.Today.AddDays(-10)},
@@ -17,9 +16,9 @@ namespace SupplierManagement.Models
             };
             foreach (var i in Suppliers)
             {
-                sc.Suppliers.Add(i);
+                context.Suppliers.Add(i);
             }
-            sc.SaveChanges();
+            context.SaveChanges();
             // Base Seed does nothing extra; it is called last.
             base.Seed(context);
         }
